@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class musicController : MonoBehaviour {
+
+	// Use this for initialization
+	public virtual void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () {
+	
+	}
+
+	public virtual void Awake () 
+	{
+		DontDestroyOnLoad (transform.gameObject);
+	}
+}
