@@ -24,15 +24,15 @@ public class Host {
 		Application.LoadLevel("mainMenu");
 	}
 
-	static GameObject Obj(string name, float x, float y, string tag = "Untagged", float width = 0) {
+	static GameObject Obj(string name, float x, float y, string tag = "Untagged", bool trigger = false) {
 		var g = new GameObject(name) { tag = tag };
 		g.transform.position = new Vector3(x, y, 0);
-		if (width > 0) g.AddComponent<Collider2D>().size = new Vector2(width, width > 1 ? 0.1f : 1);
+		if (trigger) g.AddComponent<Collider2D>();
 		return g;
 	}
 
 	static GameObject Character(string name, string tag, string mode, float x) {
-		var g = Obj(name, x, 0, tag, 1);
+		var g = Obj(name, x, 0, tag, true);
 		g.AddComponent<Rigidbody2D>();
 		g.AddComponent<Animation>();
 		var m = g.AddComponent<movementScript>();
@@ -54,23 +54,23 @@ public class Host {
 		}
 		if (level == "level1") {
 			Obj("deathParticle", 0, -50);
-			Obj("ground", 0, -0.5f, "Jumpable", 1000);
-			Obj("hazard", 8, 0, "Damage", 1);
+			Obj("ground", 0, -0.5f, "Jumpable", true).GetComponent<Collider2D>().size = new Vector2(1000, 0.1f);
+			Obj("hazard", 8, 0, "Damage", true);
 			Obj("respawn", 4, 0, "Respawn");
 			Obj("respawn", 14, 0, "Respawn");
-			Obj("bouncer", -5, 0, "Bouncer", 1);
+			Obj("bouncer", -5, 0, "Bouncer", true);
 			var camera = Obj("camera", 0, 0).AddComponent<cameraFollow>();
 			camera.transform.position = new Vector3(0, 0, -10);
 			camera.charLight = Character("charLight", "CharLight", "light", 1).transform;
 			camera.charDark = Character("charDark", "CharDark", "dark", -1).transform;
 			camera.yOffset = 2;
 			Obj("cameraTarget", 0, 0);
-			Obj("levelEnd", 26, 0, "Untagged", 1).AddComponent<endLevel>();
-			var enemy = Obj("enemy", 35, 0, "Untagged", 1);
+			Obj("levelEnd", 26, 0, "Untagged", true).AddComponent<endLevel>();
+			var enemy = Obj("enemy", 35, 0, "Untagged", true);
 			enemy.AddComponent<Rigidbody2D>();
 			var patrol = enemy.AddComponent<enemyWaypointSystem>();
-			patrol.wp1 = Obj("wp1", 32, 0, "Untagged", 1);
-			patrol.wp2 = Obj("wp2", 38, 0, "Untagged", 1);
+			patrol.wp1 = Obj("wp1", 32, 0, "Untagged", true);
+			patrol.wp2 = Obj("wp2", 38, 0, "Untagged", true);
 			var reveal = Obj("reveal", 0, 0);
 			reveal.AddComponent<Renderer>().sharedMaterial = new Material();
 			reveal.AddComponent<revealDoer>().playerText = "charLight";
