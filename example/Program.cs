@@ -79,21 +79,12 @@ public class Host {
 			g.SendMessage("Awake");
 	}
 
-	static bool Overlap(GameObject a, GameObject b) {
-		Vector2 d = a.transform.position - b.transform.position, sa = a.GetComponent<Collider2D>().size, sb = b.GetComponent<Collider2D>().size;
-		return Math.Abs(d.x) * 2 < sa.x + sb.x && Math.Abs(d.y) * 2 < sa.y + sb.y;
+	static bool Overlap(Collider2D a, Collider2D b) {
+		Vector2 d = a.transform.position - b.transform.position;
+		return Math.Abs(d.x) * 2 < a.size.x + b.size.x && Math.Abs(d.y) * 2 < a.size.y + b.size.y;
 	}
 
-	void Frame(string[] words) {
-		var now = new HashSet<string>();
-		Input.axes.Clear();
-		foreach (var w in words) {
-			var kv = w.Split('=');
-			if (kv.Length == 2) Input.axes[kv[0]] = float.Parse(kv[1], CultureInfo.InvariantCulture);
-			else now.Add(w);
-		}
-		Input.buttonsDown = now.Except(held).ToHashSet();
-		held = now;
+	void Frame() {
 		var all = Object.live.ToArray();
 		foreach (var g in all)
 			if (started.Add(g)) g.SendMessage("Start");
@@ -109,7 +100,7 @@ public class Host {
 		for (int i = 0; i < colliders.Length; i++)
 			for (int j = i + 1; j < colliders.Length; j++) {
 				GameObject a = colliders[i].gameObject, b = colliders[j].gameObject;
-				if (!Overlap(a, b)) continue;
+				if (!Overlap(colliders[i], colliders[j])) continue;
 				var message = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
 				overlapping.Add((a, b));
 				a.SendMessage(message, colliders[j]);
@@ -123,8 +114,18 @@ public class Host {
 	public string Run(string line) {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var counted = int.TryParse(words.FirstOrDefault(), out var frames);
-		for (int i = 0; i < (counted ? frames : 1); i++)
-			Frame(words.Skip(counted ? 1 : 0).ToArray());
+		var now = new HashSet<string>();
+		Input.axes.Clear();
+		foreach (var w in words.Skip(counted ? 1 : 0)) {
+			var kv = w.Split('=');
+			if (kv.Length == 2) Input.axes[kv[0]] = float.Parse(kv[1], CultureInfo.InvariantCulture);
+			else now.Add(w);
+		}
+		for (int i = 0; i < (counted ? frames : 1); i++) {
+			Input.buttonsDown = now.Except(held).ToHashSet();
+			held = now;
+			Frame();
+		}
 		var s = Application.loadedLevelName;
 		foreach (var m in Object.FindObjectsOfType<movementScript>())
 			s += $" | {m.gameObject.name} {m.transform.position} {m.charMesh.animation.clip} health {m.health}";
