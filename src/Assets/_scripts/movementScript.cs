@@ -273,16 +273,16 @@ public virtual void forceLeft()
 	{
 		GameObject[] all = GameObject.FindGameObjectsWithTag("Respawn");
 		GameObject nearest = null;
-		float t_Distance = 1e+08f;
+		float nearestDistance = 1e+08f;
 		
 		for( int i = 0; i < all.Length; i++ )
 		{
-			float n_Distance = Vector3.Distance(transform.position, all[i].transform.position);
+			float distance = Vector3.Distance(transform.position, all[i].transform.position);
 			
-			if( n_Distance < t_Distance ) 
+			if( distance < nearestDistance ) 
 			{
 				nearest = all[i];
-				t_Distance = n_Distance;
+				nearestDistance = distance;
 			}
 		}
 		
