@@ -273,7 +273,7 @@ public virtual void forceLeft()
 	{
 		GameObject[] all = GameObject.FindGameObjectsWithTag("Respawn");
 		GameObject nearest = null;
-		float nearestDistance = 1e+08f;
+		float nearestDistance = 1e8f;
 		
 		for( int i = 0; i < all.Length; i++ )
 		{
